@@ -14,8 +14,7 @@ public class DancingSumiJaki : MonoBehaviour {
 
 	void Start () {
 
-		// Random.Range(1, 12) yields 1 to 11, so case 12 below is never picked.
-		NextDance = Random.Range(1, 12);
+		NextDance = Random.Range(1, 13);
 		RandomTime = Random.Range(MinimumDanceFrequency, MaximumDanceFrequency);
 
 	}
@@ -147,7 +146,7 @@ public class DancingSumiJaki : MonoBehaviour {
 			// The extra 4 seconds keeps the next wobble from starting before the three-second
 			// sequence ends.
 			RandomTime = Random.Range(MinimumDanceFrequency, MaximumDanceFrequency) + 4;
-			NextDance = Random.Range(1, 12);
+			NextDance = Random.Range(1, 13);
 
 		}
 

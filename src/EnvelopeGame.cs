@@ -177,10 +177,10 @@ public class EnvelopeGame : MonoBehaviour {
 					
 					if(ThePuck.Flipped == false){
 
-						// Zooms to 2 units in front of the tile, then returns after 2 seconds,
-						// also 2 units in front of the base position.
+						// Zooms to 2 units in front of the tile, then returns after 2 seconds
+						// to the base position.
 						iTween.MoveTo(gameObject, iTween.Hash("x", ThePuck.transform.position.x, "y", ThePuck.transform.position.y, "z", ThePuck.transform.position.z - 2.0f, "easeType", "easeInOutExpo"));
-						iTween.MoveTo(gameObject, iTween.Hash("x", BasePosition.x, "y", BasePosition.y, "z", BasePosition.z - 2.0f, "easeType", "easeInOutExpo", "delay", 2.0f));
+						iTween.MoveTo(gameObject, iTween.Hash("x", BasePosition.x, "y", BasePosition.y, "z", BasePosition.z, "easeType", "easeInOutExpo", "delay", 2.0f));
 
 					}
 
