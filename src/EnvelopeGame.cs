@@ -23,21 +23,21 @@ public class EnvelopeGame : MonoBehaviour {
 				// sits at x = -2.5 and j = 5 at x = 2.5.
 				Vector3 puckpos = new Vector3(-(0.5f * columns) + j + 0.5f , (0.5f * rows) - i - 0.5f, 0.0f);
 
-				GameObject envelopedeck = (GameObject) Instantiate(PuckPrefab, Vector3.zero, Quaternion.identity);
-				EnvelopePuck thedeck = envelopedeck.GetComponent<EnvelopePuck>();
-				thedeck.Type = EnvelopePuck.PuckType.Number;
+				GameObject PuckObject = (GameObject) Instantiate(PuckPrefab, Vector3.zero, Quaternion.identity);
+				EnvelopePuck ThePuck = PuckObject.GetComponent<EnvelopePuck>();
+				ThePuck.Type = EnvelopePuck.PuckType.Number;
 				
 				// The label is parented before the tile is moved, so it travels with the tile and
 				// keeps its -0.1 offset.
-				GameObject deckxText = (GameObject) Instantiate(PuckTextPrefab, new Vector3(0.0f, -0.1f, 0.0f), Quaternion.identity);
-				TextMesh deckTextX = deckxText.GetComponent<TextMesh>(); 
-				deckxText.transform.parent = envelopedeck.transform;
+				GameObject PuckTextObject = (GameObject) Instantiate(PuckTextPrefab, new Vector3(0.0f, -0.1f, 0.0f), Quaternion.identity);
+				TextMesh PuckText = PuckTextObject.GetComponent<TextMesh>(); 
+				PuckTextObject.transform.parent = PuckObject.transform;
 
-				envelopedeck.transform.parent = PuckContainer.transform;
-				envelopedeck.transform.position = puckpos;
+				PuckObject.transform.parent = PuckContainer.transform;
+				PuckObject.transform.position = puckpos;
 
 				// Tiles are numbered row by row from the top left, starting at 1.
-				deckTextX.text = (thedeck.Number = NextNumber).ToString();
+				PuckText.text = (ThePuck.Number = NextNumber).ToString();
 
 				NextNumber++;
 
